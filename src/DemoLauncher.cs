@@ -9,69 +9,91 @@ partial class Module
 /// Each extern here is an unmanaged entry point. PreserveSig keeps its native return value as is,
 /// with no HRESULT conversion.
 /// </summary>
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void* memmove(void* p0, void* p1, uint p2);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void LockitRelease(std._Lockit* p0);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Runtime.CompilerServices.SpecialName, System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe std._Lockit* LockitAcquire(std._Lockit* p0, int p1);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void XDemoRun(XDemo* p0);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void XDemoLoad(XDemo* p0, sbyte* p1);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern void Sleep(uint p0);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void XOptionsInit(XOptions* p0, HINSTANCE__* p1, int p2);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe XOptions* XDemoGetOptions(XDemo* p0);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void delete(void* p0);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void XDemoDestroy(XDemo* p0);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void* @new(uint p0);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void XDemoSetText(XDemo* p0, sbyte* p1);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Runtime.CompilerServices.SpecialName, System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe XDemo* XDemoCreate(XDemo* p0, HINSTANCE__* p1, int p2, HWND__* p3);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern int __CxxQueryExceptionSize();
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe int __CxxDetectRethrow(void* p0);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void StringBaseThrowLength(std._String_base* p0);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern unsafe void StringBaseThrowRange(std._String_base* p0);
 
+[System.Runtime.InteropServices.DllImport("XDemo")]
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurityAttribute]
 public static extern uint _WinMainCRTStartup();
 
@@ -133,9 +155,15 @@ Module.delete((void*)self);
 return (void*)self;
 }
 
+[System.STAThread]
+public static unsafe int Main()
+{
+// WinMain reads neither the previous instance nor the command line; 10 is SW_SHOWDEFAULT.
+return Module.WinMain((HINSTANCE__*)System.Runtime.InteropServices.Marshal.GetHINSTANCE(typeof(Module).Module).ToPointer(), null, null, 10);
+}
+
 public static unsafe int WinMain(HINSTANCE__* hInstance, HINSTANCE__* hPrevInstance, sbyte* lpCmdLine, int nCmdShow)
 {
-System.Threading.Thread.CurrentThread.ApartmentState = System.Threading.ApartmentState.STA;
 // Run blocks until the form closes, and then WinMain returns 0.
 System.Windows.Forms.Application.Run(new DemoLauncher.Form1(hInstance, nCmdShow));
 return 0;
@@ -235,6 +263,34 @@ return 4294967294u;
 public static unsafe uint AllocatorMaxSize(std.p* self)
 {
 return unchecked((uint)(-1));
+}
+
+// The length of the separator array in ScreenRes.SetResolutionByString: the one character 'x'.
+public static uint ao = 1u;
+
+public static unsafe void cq(int impl)
+{
+// The locale implementation keeps its reference count at offset 4, after its vtable pointer.
+++*(int*)((nint)impl + 4);
+}
+
+public static unsafe void cw(std.b* self, std.b* _Right, uint _Roff, uint _Count)
+{
+// At most _Count characters from offset _Roff of _Right. Text of 16 or more characters does not fit
+// inline, so it goes on the heap with its pointer at offset 4 and its capacity at offset 24.
+uint num = Module.StringSize(_Right) - _Roff;
+if (_Count < num)
+{
+num = _Count;
+}
+if (16u <= num)
+{
+*(int*)((byte*)self + 4) = (int)Module.AllocateChars(num + 1u, null);
+*(int*)((byte*)self + 24) = (int)num;
+}
+Module.CharMove(Module.StringMyPtr(self), Module.StringData(_Right) + _Roff, num);
+*(int*)((byte*)self + 20) = (int)num;
+*(Module.StringMyPtr(self) + num) = 0;
 }
 
 public static unsafe sbyte* AllocateChars(uint _Count, sbyte* __unnamed001)
@@ -374,6 +430,33 @@ private void _exitButton_Click(object sender, EventArgs e)
 base.Close();
 }
 
+private void Form1_Load(object sender, EventArgs e)
+{
+// Choosing the first item sets _screenRes through _screenResolutionComboBox_SelectedIndexChanged.
+_screenRes = new ScreenRes(0, 0);
+_screenResolutionComboBox.SelectedIndex = 0;
+}
+
+private unsafe void _startButton_Click(object sender, EventArgs e)
+{
+XDemo* demo = (XDemo*)Module.@new((uint)sizeof(XDemo));
+_xdemo = Module.XDemoCreate(demo, _hInstance, _nCmdShow, (HWND__*)base.Handle.ToPointer());
+// XOptions holds five ints: width at offset 0, height at 4, then 1 or 0 for antialias at 8,
+// bilinear filtering at 12 and fullscreen at 16.
+XOptions* options = Module.XDemoGetOptions(_xdemo);
+*(int*)options = _screenRes._width;
+*(int*)((byte*)options + 4) = _screenRes._height;
+*(int*)((byte*)options + 8) = _antialiasCheckBox.Checked ? 1 : 0;
+*(int*)((byte*)options + 12) = _bilinearFilterCheckBox.Checked ? 1 : 0;
+*(int*)((byte*)options + 16) = _fullscreenCheckBox.Checked ? 1 : 0;
+System.IntPtr name = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("XDemo.dat");
+Module.XDemoLoad(_xdemo, (sbyte*)name.ToPointer());
+System.Runtime.InteropServices.Marshal.FreeHGlobal(name);
+// Run returns when the demo ends; closing the launcher then frees the demo in Dispose.
+Module.XDemoRun(_xdemo);
+base.Close();
+}
+
 private void _screenResolutionComboBox_SelectedIndexChanged(object sender, EventArgs e)
 {
 _screenRes.SetResolutionByString((string)_screenResolutionComboBox.SelectedItem);
@@ -432,4 +515,53 @@ private class ScreenRes
 	}
 }
 }
+}
+
+// Native types that the code above only points to. Each is opaque: only its size is declared, as
+// the code uses it.
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 280)]
+struct XDemo { }
+
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 20)]
+struct XOptions { }
+
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 4)]
+public struct HINSTANCE__ { }
+
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 4)]
+struct HWND__ { }
+
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 1)]
+struct _s__ThrowInfo { }
+
+namespace std
+{
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 4)]
+struct _Lockit { }
+
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 1)]
+struct _String_base { }
+
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 1)]
+struct a { }
+
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 4)]
+struct _Timevec { }
+
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 4)]
+struct locale
+{
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 4)]
+public struct id { }
+}
+
+// The text sits inline from offset 4, its size at offset 20 and its capacity at offset 24.
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 28)]
+struct b { }
+
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 1)]
+struct ab { }
+
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 1)]
+struct p { }
 }
