@@ -109,7 +109,7 @@ return (sbyte*)Module.memmove((void*)_First1, (void*)_First2, _Count);
 }
 
 [System.Runtime.CompilerServices.SpecialName]
-public static unsafe std.a* ContainerBaseCopy(std.a* self, std.a* __unnamed000)
+public static unsafe std._Container_base* ContainerBaseCopy(std._Container_base* self, std._Container_base* _Right)
 {
 return self;
 }
@@ -141,7 +141,7 @@ public static unsafe std.locale.id* LocaleIdCreate(std.locale.id* self, uint _Va
 public static unsafe std.locale* LocaleCopy(std.locale* self, std.locale* _Right)
 {
 // self and _Right end up holding the same value.
-int impl = *(int*)_Right;*(int*)self = impl;cq(impl);return self;
+int impl = *(int*)_Right;*(int*)self = impl;LocaleImplIncref(impl);return self;
 }
 
 public static unsafe void* XDemoDelete(XDemo* self, uint flags)
@@ -170,16 +170,16 @@ return 0;
 }
 
 [System.Runtime.CompilerServices.SpecialName]
-public static unsafe std.b* StringCopy(std.b* self, std.b* _Right)
+public static unsafe std.basic_string* StringCopy(std.basic_string* self, std.basic_string* _Right)
 {
 *(int*)((byte*)self + 24) = (int)15u;
 *(int*)((byte*)self + 20) = (int)0u;
 *(sbyte*)((nint)self + 4) = 0;
-cw(self, _Right, 0u, uint.MaxValue);
+StringAssign(self, _Right, 0u, uint.MaxValue);
 return self;
 }
 
-public static unsafe sbyte* StringCStr(std.b* self)
+public static unsafe sbyte* StringCStr(std.basic_string* self)
 {
 nint ptr;
 // A capacity of 16 or more at offset 24 means the text is on the heap and offset 4 holds its
@@ -196,12 +196,12 @@ ptr = (nint)self + 4;
 return (sbyte*)ptr;
 }
 
-public static unsafe uint StringSize(std.b* self)
+public static unsafe uint StringSize(std.basic_string* self)
 {
 return (uint)(*(int*)((byte*)self + 20));
 }
 
-public static unsafe sbyte* StringMyPtr(std.b* self)
+public static unsafe sbyte* StringMyPtr(std.basic_string* self)
 {
 nint ptr;
 // This uses the same capacity test as StringCStr and StringData, and all three must agree on the
@@ -218,28 +218,28 @@ return (sbyte*)ptr;
 }
 
 [System.Runtime.CompilerServices.SpecialName]
-public static unsafe std.ab* StringValCreate(std.ab* self, std.p* _Al)
+public static unsafe std._String_val* StringValCreate(std._String_val* self, std.allocator* _Al)
 {
 return self;
 }
 
 [System.Runtime.CompilerServices.SpecialName]
-public static unsafe std.p* AllocatorCopy(std.p* self, std.p* __unnamed000)
+public static unsafe std.allocator* AllocatorCopy(std.allocator* self, std.allocator* _Right)
 {
 return self;
 }
 
-public static unsafe void AllocatorDeallocate(std.p* self, sbyte* _Ptr, uint __unnamed001)
+public static unsafe void AllocatorDeallocate(std.allocator* self, sbyte* _Ptr, uint _Count)
 {
 Module.delete((void*)_Ptr);
 }
 
-public static unsafe sbyte* AllocatorAllocate(std.p* self, uint _Count)
+public static unsafe sbyte* AllocatorAllocate(std.allocator* self, uint _Count)
 {
 return (sbyte*)Module.@new(_Count);
 }
 
-public static unsafe sbyte* StringData(std.b* self)
+public static unsafe sbyte* StringData(std.basic_string* self)
 {
 nint ptr;
 // This is the same inline-or-heap test as StringCStr, keyed on the capacity at offset 24.
@@ -254,43 +254,43 @@ ptr = (nint)self + 4;
 return (sbyte*)ptr;
 }
 
-public static unsafe uint StringMaxSize(std.b* self)
+public static unsafe uint StringMaxSize(std.basic_string* self)
 {
 // This is one less than uint.MaxValue.
 return 4294967294u;
 }
 
-public static unsafe uint AllocatorMaxSize(std.p* self)
+public static unsafe uint AllocatorMaxSize(std.allocator* self)
 {
 return unchecked((uint)(-1));
 }
 
 // The length of the separator array in ScreenRes.SetResolutionByString: the one character 'x'.
-public static uint ao = 1u;
+public static uint ResolutionSeparatorCount = 1u;
 
-public static unsafe void cq(int impl)
+public static unsafe void LocaleImplIncref(int impl)
 {
 // The locale implementation keeps its reference count at offset 4, after its vtable pointer.
 ++*(int*)((nint)impl + 4);
 }
 
-public static unsafe void cw(std.b* self, std.b* _Right, uint _Roff, uint _Count)
+public static unsafe void StringAssign(std.basic_string* self, std.basic_string* _Right, uint _Roff, uint _Count)
 {
 // At most _Count characters from offset _Roff of _Right. Text of 16 or more characters does not fit
 // inline, so it goes on the heap with its pointer at offset 4 and its capacity at offset 24.
-uint num = Module.StringSize(_Right) - _Roff;
-if (_Count < num)
+uint length = Module.StringSize(_Right) - _Roff;
+if (_Count < length)
 {
-num = _Count;
+length = _Count;
 }
-if (16u <= num)
+if (16u <= length)
 {
-*(int*)((byte*)self + 4) = (int)Module.AllocateChars(num + 1u, null);
-*(int*)((byte*)self + 24) = (int)num;
+*(int*)((byte*)self + 4) = (int)Module.AllocateChars(length + 1u, null);
+*(int*)((byte*)self + 24) = (int)length;
 }
-Module.CharMove(Module.StringMyPtr(self), Module.StringData(_Right) + _Roff, num);
-*(int*)((byte*)self + 20) = (int)num;
-*(Module.StringMyPtr(self) + num) = 0;
+Module.CharMove(Module.StringMyPtr(self), Module.StringData(_Right) + _Roff, length);
+*(int*)((byte*)self + 20) = (int)length;
+*(Module.StringMyPtr(self) + length) = 0;
 }
 
 public static unsafe sbyte* AllocateChars(uint _Count, sbyte* __unnamed001)
@@ -503,7 +503,7 @@ private class ScreenRes
 
 	public void SetResolutionByString(string res)
 	{
-	char[]	chars = new char[(int)Module.ao];
+	char[]	chars = new char[(int)Module.ResolutionSeparatorCount];
 	chars.Initialize();
 	// 0x78 is 'x', so "1024x768" splits into "1024" and "768", giving width 1024 and height 768.
 	chars[0] = (char)0x78;
@@ -543,7 +543,7 @@ struct _Lockit { }
 struct _String_base { }
 
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 1)]
-struct a { }
+struct _Container_base { }
 
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 4)]
 struct _Timevec { }
@@ -557,11 +557,11 @@ public struct id { }
 
 // The text sits inline from offset 4, its size at offset 20 and its capacity at offset 24.
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 28)]
-struct b { }
+struct basic_string { }
 
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 1)]
-struct ab { }
+struct _String_val { }
 
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 1)]
-struct p { }
+struct allocator { }
 }
