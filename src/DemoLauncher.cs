@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Security.Policy;
 
 partial class Module
 {
@@ -99,13 +98,13 @@ public static extern uint _WinMainCRTStartup();
 
 public static unsafe void CharAssign(sbyte* _Left, sbyte* _Right)
 {
-*_Left = *_Right;return ;
+*_Left = *_Right;
 }
 
 public static unsafe sbyte* CharMove(sbyte* _First1, sbyte* _First2, uint _Count)
 {
 // memmove copies correctly even when the two ranges overlap.
-return (sbyte*)Module.memmove((void*)_First1, (void*)_First2, _Count);
+return (sbyte*)Module.memmove(_First1, _First2, _Count);
 }
 
 [System.Runtime.CompilerServices.SpecialName]
@@ -150,9 +149,9 @@ public static unsafe void* XDemoDelete(XDemo* self, uint flags)
 // storage that something else owns.
 Module.XDemoDestroy(self);if ((flags & 1) != 0u)
 {
-Module.delete((void*)self);
+Module.delete(self);
 }
-return (void*)self;
+return self;
 }
 
 [System.STAThread]
@@ -172,8 +171,8 @@ return 0;
 [System.Runtime.CompilerServices.SpecialName]
 public static unsafe std.basic_string* StringCopy(std.basic_string* self, std.basic_string* _Right)
 {
-*(int*)((byte*)self + 24) = (int)15u;
-*(int*)((byte*)self + 20) = (int)0u;
+*(int*)((byte*)self + 24) = 15;
+*(int*)((byte*)self + 20) = 0;
 *(sbyte*)((nint)self + 4) = 0;
 StringAssign(self, _Right, 0u, uint.MaxValue);
 return self;
@@ -231,7 +230,7 @@ return self;
 
 public static unsafe void AllocatorDeallocate(std.allocator* self, sbyte* _Ptr, uint _Count)
 {
-Module.delete((void*)_Ptr);
+Module.delete(_Ptr);
 }
 
 public static unsafe sbyte* AllocatorAllocate(std.allocator* self, uint _Count)
@@ -262,11 +261,11 @@ return 4294967294u;
 
 public static unsafe uint AllocatorMaxSize(std.allocator* self)
 {
-return unchecked((uint)(-1));
+return uint.MaxValue;
 }
 
 // The length of the separator array in ScreenRes.SetResolutionByString: the one character 'x'.
-public static uint ResolutionSeparatorCount = 1u;
+public static int ResolutionSeparatorCount = 1;
 
 public static unsafe void LocaleImplIncref(int impl)
 {
@@ -312,7 +311,7 @@ InitializeComponent();
 
 }
 
-protected override unsafe void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+protected override unsafe void Dispose(bool disposing)
 {
 // The garbage collector does not reclaim native demo memory, so it is destroyed and freed even
 // when disposing is false. Destroy must come before delete.
@@ -320,11 +319,11 @@ XDemo* demo = _xdemo;
 if (demo != null)
 {
 Module.XDemoDestroy(demo);
-Module.delete((void*)demo);
+Module.delete(demo);
 }
 if (disposing && components != null)
 {
-((IDisposable)components).Dispose();
+components.Dispose();
 }
 base.Dispose(disposing);
 }
@@ -400,12 +399,8 @@ _startButton.Name = "_startButton";
 _startButton.TabIndex = 7;
 _startButton.Text = "Start";
 _startButton.Click += new System.EventHandler(_startButton_Click);
-System.Drawing.Size baseSize = default(System.Drawing.Size);
-baseSize = new System.Drawing.Size(5, 13);
-AutoScaleBaseSize = baseSize;
-System.Drawing.Size s = default(System.Drawing.Size);
-s = new System.Drawing.Size(312, 165);
-base.ClientSize = s;
+AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+base.ClientSize = new System.Drawing.Size(312, 165);
 base.Controls.Add(_startButton);
 base.Controls.Add(_exitButton);
 base.Controls.Add(_fullscreenCheckBox);
@@ -490,7 +485,6 @@ private System.ComponentModel.Container components;
 
 private class ScreenRes
 {
-	// Fields
 	public int _width;
 
 	public int _height;
@@ -503,10 +497,9 @@ private class ScreenRes
 
 	public void SetResolutionByString(string res)
 	{
-	char[]	chars = new char[(int)Module.ResolutionSeparatorCount];
-	chars.Initialize();
-	// 0x78 is 'x', so "1024x768" splits into "1024" and "768", giving width 1024 and height 768.
-	chars[0] = (char)0x78;
+	char[]	chars = new char[Module.ResolutionSeparatorCount];
+	// Splitting at 'x' turns "1024x768" into "1024" and "768", giving width 1024 and height 768.
+	chars[0] = 'x';
 	string[] resPair = res.Split(chars);
 	// A string with no 'x' leaves one part, so resPair[1] throws IndexOutOfRangeException. A part
 	// that is not a number makes Convert.ToInt32 throw FormatException.
